@@ -9,48 +9,38 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
 
-CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 GameScene.Load(args.Length > 0 ? int.Parse(args[0]) : 0);
-Console.WriteLine(GameScene.State());
-string _line;
-while ((_line = Console.ReadLine()) != null)
+for (string _line = ""; _line != null; _line = Console.ReadLine())
 {
-    Console.WriteLine(GameScene.Do(_line.Split(' ', StringSplitOptions.RemoveEmptyEntries)) ? GameScene.State()
-        : "usage: start | fly SECONDS [left|right] | touch left|right|off | gun on|off | missile | mine | pick TAG | hit DAMAGE | ad ready|none | continue | cancel");
+    Console.WriteLine(GameScene.Do(_line.Split(' ', StringSplitOptions.RemoveEmptyEntries)) ? GameScene.State() : "usage: see README.md");
 }
 
 /// <summary>
-/// The game's scene as the editor's scene holds it, and what the player's keys, mouse and buttons,
-/// the physics and the enemies do to it.
+/// The game's scene, built as the editor's scene holds it, and the start's commands.
 /// </summary>
 public static class GameScene
 {
-    public const float frame = 0.02f;
+    private const float frame = 0.02f;
     public static readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
     public static PlaneController plane;
-    public static rotationScript continuePanel;
-    private static readonly string[] parts = { "Gun1", "Gun2", "Shield", "ExtraPlanes", "PlaneExplosion", "EnemyExplosion", "GameOverPanel" };
+    public static Image healthBar;
 
-    public static GameObject Make(string _name, bool _active)
+    private static GameObject Make(string _name, bool _active = false)
     {
-        GameObject _object = new GameObject(_name);
+        GameObject _object = objects[_name] = new GameObject(_name);
         _object.SetActive(_active);
-        return objects[_name] = _object;
+        return _object;
     }
 
     /// <summary>
-    /// Sets a script's [SerializeField] field, as Unity's scene loading does.
+    /// Sets [SerializeField] fields from pairs of name and value, as Unity's scene loading does.
     /// </summary>
-    private static void Set(object _script, string _field, object _value)
+    private static void Set(object _script, params object[] _fields)
     {
-        _script.GetType().GetField(_field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_script, _value);
-    }
-
-    private static Text Label()
-    {
-        Text _label = new GameObject().AddComponent<Text>();
-        _label.text = "0";
-        return _label;
+        for (int i = 0; i < _fields.Length; i += 2)
+        {
+            _script.GetType().GetField((string)_fields[i], BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_script, _fields[i + 1]);
+        }
     }
 
     public static void Load(int _selectedSkin)
@@ -61,31 +51,27 @@ public static class GameScene
         _managers.AddComponent<GameManager>().selectedSkin = _selectedSkin;
         _managers.AddComponent<ShareScreenShot>();
         GuiManager _gui = _managers.AddComponent<GuiManager>();
-        _gui.currentMissiles = Label();
-        _gui.currentMines = Label();
-        _gui.starCountText = Label();
-        _gui.timeText = Label();
-        _gui.totalStarCount = Label();
-        Set(_gui, "healthBar", Make("HealthBar", true).AddComponent<Image>());
-        Set(_gui, "gameOverPannel", Make("GameOverPanel", false));
-        _gui.continuePannel = Make("ContinuePanel", false);
-        continuePanel = _gui.continuePannel.AddComponent<rotationScript>();
-        continuePanel.LoadingText = _gui.continuePannel.AddComponent<Text>();
-        Set(_managers.AddComponent<ObjectPooling>(), "clouds", new[] { Make("Cloud1", false), Make("Cloud2", false), Make("Cloud3", false) });
-        Set(_managers.AddComponent<Spawner>(), "explosions", new[] { Make("PlaneExplosion", false), Make("EnemyExplosion", false) });
-
-        GameObject _plane = Make("Plane", true);
+        foreach (FieldInfo _field in typeof(GuiManager).GetFields().Where(f => f.FieldType == typeof(Text)))
+        {
+            Text _text = new GameObject(_field.Name).AddComponent<Text>();
+            _text.text = "0";
+            _field.SetValue(_gui, _text);
+        }
+        Set(_gui, "healthBar", healthBar = new GameObject().AddComponent<Image>(), "gameOverPannel", Make("GameOverPanel"));
+        GameObject _panel = _gui.continuePannel = new GameObject();
+        _panel.SetActive(false);
+        _panel.AddComponent<rotationScript>().LoadingText = _panel.AddComponent<Text>();
+        Set(_managers.AddComponent<ObjectPooling>(), "clouds", new[] { Make("Cloud1"), Make("Cloud2"), Make("Cloud3") });
+        Set(_managers.AddComponent<Spawner>(), "explosions", new[] { Make("PlaneExplosion"), Make("EnemyExplosion") });
+        GameObject _plane = new GameObject("Plane");
         _plane.AddComponent<Rigidbody2D>();
         _plane.AddComponent<AudioSource>();
         plane = _plane.AddComponent<PlaneController>();
         plane.keyboardInput = true;
-        Set(plane, "planeSprite", _plane.AddComponent<SpriteRenderer>());
-        Set(plane, "childPlaneLeft", Make("LeftPlane", true).AddComponent<SpriteRenderer>());
-        Set(plane, "childPlaneRight", Make("RightPlane", true).AddComponent<SpriteRenderer>());
-        Set(plane, "gun1", Make("Gun1", true));
-        Set(plane, "gun2", Make("Gun2", false));
-        Set(plane, "shieldChildObj", Make("Shield", false));
-        Set(plane, "extraPlanes", Make("ExtraPlanes", false));
+        GameObject _extraPlanes = Make("ExtraPlanes");
+        Set(plane, "planeSprite", _plane.AddComponent<SpriteRenderer>(), "childPlaneLeft", _extraPlanes.AddComponent<SpriteRenderer>(),
+            "childPlaneRight", _extraPlanes.AddComponent<SpriteRenderer>(), "extraPlanes", _extraPlanes,
+            "gun1", Make("Gun1", true), "gun2", Make("Gun2"), "shieldChildObj", Make("Shield"));
         Scene.Step(0f);
     }
 
@@ -97,27 +83,25 @@ public static class GameScene
         }
     }
 
-    private static void Click(int _button, bool _pressed)
-    {
-        Input.SetMouseButton(_button, _pressed);
-        Scene.Step(frame);
-    }
-
     /// <summary>
-    /// Does one command of the start; false when it is unknown.
+    /// Does one command of the start, as the player's keys, mouse or buttons, the physics or an
+    /// enemy would; false when it is unknown.
     /// </summary>
     public static bool Do(params string[] _words)
     {
-        string _arg = _words.Length > 1 ? _words[1] : "";
+        string _arg = _words.ElementAtOrDefault(1);
+        rotationScript _panel = UnityEngine.Object.FindObjectOfType<rotationScript>();
         switch (_words.FirstOrDefault())
         {
+            case null:
+                break;
             case "start":
                 GuiManager.instance.GameStarted = true;
                 break;
             case "fly":
-                Input.SetAxis("Horizontal", _words.Length < 3 ? 0f : _words[2] == "right" ? 1f : -1f);
+                Input.horizontal = _words.Length < 3 ? 0f : _words[2] == "right" ? 1f : -1f;
                 Run(float.Parse(_arg, CultureInfo.InvariantCulture));
-                Input.SetAxis("Horizontal", 0f);
+                Input.horizontal = 0f;
                 break;
             case "touch" when _arg == "off":
                 plane.RemoveInput();
@@ -126,11 +110,14 @@ public static class GameScene
                 plane.MoveInput(_arg == "left");
                 break;
             case "gun":
-                Click(0, _arg == "on");
+                Input.mouseButtons[0] = _arg == "on";
+                Run(frame);
                 break;
             case "missile":
-                Click(1, true);
-                Click(1, false);
+                Input.mouseButtons[1] = true;
+                Run(frame);
+                Input.mouseButtons[1] = false;
+                Run(frame);
                 break;
             case "mine":
                 plane.MineShoot();
@@ -147,10 +134,10 @@ public static class GameScene
                 Advertisement.adLoaded = _arg == "ready";
                 break;
             case "continue":
-                continuePanel.ShowAdd();
+                _panel?.ShowAdd();
                 break;
             case "cancel":
-                continuePanel.Cancel();
+                _panel?.Cancel();
                 break;
             default:
                 return false;
@@ -162,13 +149,13 @@ public static class GameScene
     {
         Transform _plane = plane.transform;
         GuiManager _gui = GuiManager.instance;
-        GameObject _panel = objects["ContinuePanel"];
-        return $"plane ({_plane.position.x:F2}, {_plane.position.y:F2}) heading {_plane.eulerAngles.z:F1} shown {plane.gameObject.activeSelf}"
-            + $" | health {objects["HealthBar"].GetComponent<Image>().fillAmount:F2} missiles {_gui.currentMissiles.text} mines {_gui.currentMines.text}"
+        rotationScript _panel = UnityEngine.Object.FindObjectOfType<rotationScript>();
+        return $"plane {_plane.position.x:F2} {_plane.position.y:F2} heading {_plane.eulerAngles.z:F0} shown {plane.gameObject.activeSelf}"
+            + $" | health {healthBar.fillAmount:F2} missiles {_gui.currentMissiles.text} mines {_gui.currentMines.text}"
             + $" score {_gui.timeText.text} stars {_gui.starCountText.text} kept {_gui.totalStarCount.text} saved {GameManager.instance.stars}"
             + $" | gun {plane.GunShootBool} missile {plane.MissileShootBool} mine {plane.MineShootBool}"
-            + $" | continue {(_panel && _panel.activeSelf ? "open " + continuePanel.LoadingText.text : "closed")} over {GameManager.instance.isGameOver}"
-            + $" | shown {string.Join(",", parts.Where(p => objects[p].activeSelf))} | clouds "
-            + string.Join(" ", objects.Keys.Where(k => k.StartsWith("Cloud")).Select(k => $"({objects[k].transform.position.x:F1}, {objects[k].transform.position.y:F1})"));
+            + $" | continue {(_panel == null ? "closed" : "open " + _panel.LoadingText.text)} over {GameManager.instance.isGameOver}"
+            + $" | shown {string.Join(" ", objects.Values.Where(o => o.activeSelf).Select(o => o.name))} | clouds"
+            + string.Concat(objects.Values.Where(o => o.name.StartsWith("Cloud")).Select(o => $" {o.transform.position.x:F1},{o.transform.position.y:F1}"));
     }
 }

@@ -9,13 +9,7 @@ public enum ObjectDestroyed
 public class Spawner : MonoBehaviour
 {
     public static Spawner instance;
-    /// <summary>
-    /// Stars in the air.
-    /// </summary>
     public int currentPoints;
-    /// <summary>
-    /// One explosion for each ObjectDestroyed value, in its order.
-    /// </summary>
     [SerializeField]
     private GameObject[] explosions = default;
 
