@@ -181,10 +181,6 @@ public class PlaneController : MonoBehaviour
         {
             MissileShoot();
         }
-        if (Input.GetMouseButtonUp(1))
-        {
-            MissileShoot();
-        }
     }
 
     public void MoveInput(bool input)
@@ -309,7 +305,7 @@ public class PlaneController : MonoBehaviour
             GuiManager.totStar = GameManager.instance.currentStars;
            
 
-            Invoke("gameover", 5f);
+            Invoke("gamover", 5f);
         }
     }
 
