@@ -1,5 +1,5 @@
-// The start: loads the scene with the plane whose index is the argument, then plays the commands
-// read from standard input, one a line, and prints the game's state after each.
+// The start: loads the scene with the plane of the index given, then plays the commands read from
+// standard input, one a line, printing the game's state after each.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,7 +20,6 @@ for (string _line = ""; _line != null; _line = Console.ReadLine())
 /// </summary>
 public static class GameScene
 {
-    private const float frame = 0.02f;
     public static readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
     public static PlaneController plane;
     public static Image healthBar;
@@ -32,9 +31,7 @@ public static class GameScene
         return _object;
     }
 
-    /// <summary>
-    /// Sets [SerializeField] fields from pairs of name and value, as Unity's scene loading does.
-    /// </summary>
+    // Sets [SerializeField] fields, name then value, as Unity's scene loading does.
     private static void Set(object _script, params object[] _fields)
     {
         for (int i = 0; i < _fields.Length; i += 2)
@@ -53,9 +50,7 @@ public static class GameScene
         GuiManager _gui = _managers.AddComponent<GuiManager>();
         foreach (FieldInfo _field in typeof(GuiManager).GetFields().Where(f => f.FieldType == typeof(Text)))
         {
-            Text _text = new GameObject(_field.Name).AddComponent<Text>();
-            _text.text = "0";
-            _field.SetValue(_gui, _text);
+            _field.SetValue(_gui, new GameObject().AddComponent<Text>());
         }
         Set(_gui, "healthBar", healthBar = new GameObject().AddComponent<Image>(), "gameOverPannel", Make("GameOverPanel"));
         GameObject _panel = _gui.continuePannel = new GameObject();
@@ -77,15 +72,14 @@ public static class GameScene
 
     public static void Run(float _seconds)
     {
-        for (int i = 0; i < Math.Round(_seconds / frame); i++)
+        for (int i = 0; i < Math.Round(_seconds / 0.02f); i++)
         {
-            Scene.Step(frame);
+            Scene.Step(0.02f);
         }
     }
 
     /// <summary>
-    /// Does one command of the start, as the player's keys, mouse or buttons, the physics or an
-    /// enemy would; false when it is unknown.
+    /// Does what the player, the physics or an enemy would; false for an unknown command.
     /// </summary>
     public static bool Do(params string[] _words)
     {
@@ -111,13 +105,13 @@ public static class GameScene
                 break;
             case "gun":
                 Input.mouseButtons[0] = _arg == "on";
-                Run(frame);
+                Run(0.02f);
                 break;
             case "missile":
                 Input.mouseButtons[1] = true;
-                Run(frame);
+                Run(0.02f);
                 Input.mouseButtons[1] = false;
-                Run(frame);
+                Run(0.02f);
                 break;
             case "mine":
                 plane.MineShoot();
@@ -155,7 +149,7 @@ public static class GameScene
             + $" score {_gui.timeText.text} stars {_gui.starCountText.text} kept {_gui.totalStarCount.text} saved {GameManager.instance.stars}"
             + $" | gun {plane.GunShootBool} missile {plane.MissileShootBool} mine {plane.MineShootBool}"
             + $" | continue {(_panel == null ? "closed" : "open " + _panel.LoadingText.text)} over {GameManager.instance.isGameOver}"
-            + $" | shown {string.Join(" ", objects.Values.Where(o => o.activeSelf).Select(o => o.name))} | clouds"
-            + string.Concat(objects.Values.Where(o => o.name.StartsWith("Cloud")).Select(o => $" {o.transform.position.x:F1},{o.transform.position.y:F1}"));
+            + " | shown" + string.Concat(objects.Values.Where(o => o.activeSelf).Select(o => o.name.StartsWith("Cloud")
+                ? $" {o.name} {o.transform.position.x:F1},{o.transform.position.y:F1}" : " " + o.name));
     }
 }

@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// The HUD and the panels: texts, health bar, continue and game over panels.
-/// </summary>
 public class GuiManager : MonoBehaviour
 {
     public static GuiManager instance;
@@ -21,9 +18,6 @@ public class GuiManager : MonoBehaviour
     [SerializeField]
     private GameObject gameOverPannel = default;
 
-    /// <summary>
-    /// Set by the play button.
-    /// </summary>
     public bool GameStarted { get; set; }
 
     private void Awake()
@@ -48,8 +42,7 @@ public class GuiManager : MonoBehaviour
     {
         player.gameObject.SetActive(true);
         player.CancelInvoke();
-        // A fallen plane's health is zero or below, so this adds no less than it lacks and is
-        // clamped to its maximum.
+        // A fallen plane's health is zero or below, so this refills it to its maximum.
         player.IncreaseHealth(int.MaxValue);
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine, with only what the game's scripts and its start call. Nothing is
-// rendered: a frame runs when the start calls Scene.Step; sprites, sounds and screenshots are blank
-// placeholders; the start holds the keys and mouse and says when an ad is ready.
+// rendered: the start loads a scene and runs its frames (Scene), holds the keys and mouse and says
+// when an ad is ready. Sprites, sounds and screenshots are blank placeholders; an asset is
+// Resources/NAME.json beside the program, its "type" naming its class; PlayerPrefs.txt keeps prefs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -70,13 +71,7 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            if (activeSelf)
-            {
-                components.ForEach(c => c.Call(methodName, value));
-            }
-        }
+        public void SendMessage(string methodName, object value) => components.ForEach(c => c.Call(methodName, value));
     }
 
     public class Component : Object
@@ -89,9 +84,6 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => gameObject.tag == tag;
 
-        /// <summary>
-        /// Sends a message as Unity does: to a method of that name, private or public, if there is one.
-        /// </summary>
         internal void Call(string methodName, params object[] args)
         {
             if (!destroyed)
@@ -116,31 +108,25 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>
-    /// Position and heading: a 2D game turns only about z.
-    /// </summary>
     public class Transform : Component
     {
         public Vector3 position;
-        public Vector3 eulerAngles;
+        public Quaternion rotation;
 
-        public Quaternion rotation
+        public Vector3 eulerAngles
         {
-            get => Quaternion.Euler(eulerAngles);
-            set => eulerAngles = value.eulerAngles;
+            get => rotation.eulerAngles;
+            set => rotation.eulerAngles = value;
         }
 
         public void Translate(Vector3 translation)
         {
-            double turn = eulerAngles.z * Math.PI / 180.0;
+            double turn = rotation.eulerAngles.z * Math.PI / 180.0;
             position.x += (float)(translation.x * Math.Cos(turn) - translation.y * Math.Sin(turn));
             position.y += (float)(translation.x * Math.Sin(turn) + translation.y * Math.Cos(turn));
         }
     }
 
-    /// <summary>
-    /// Loading a scene and running its frames.
-    /// </summary>
     public static class Scene
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -153,17 +139,13 @@ namespace UnityEngine
             invokes.Clear();
             time = 0;
             Input.horizontal = 0f;
-            Array.Clear(Input.mouseButtons);
+            Input.mouseButtons[0] = Input.mouseButtons[1] = false;
             Input.EndFrame();
             Advertisements.Advertisement.adLoaded = false;
         }
 
         internal static void Later(float delay, Object owner, Action run) => invokes.Add((time + delay, owner, run));
 
-        /// <summary>
-        /// Start once for new behaviours, FixedUpdate and Update for those of active objects, then
-        /// the invokes that are due.
-        /// </summary>
         public static void Step(float deltaTime)
         {
             Time.deltaTime = deltaTime;
@@ -232,10 +214,6 @@ namespace UnityEngine
         public static void Log(object message) => Console.Error.WriteLine(message);
     }
 
-    /// <summary>
-    /// The keys and mouse, held by the start. A button is down or up only in the first frame after
-    /// it changed.
-    /// </summary>
     public static class Input
     {
         public static float horizontal;
@@ -251,10 +229,6 @@ namespace UnityEngine
         internal static void EndFrame() => mouseButtons.CopyTo(lastFrame, 0);
     }
 
-    /// <summary>
-    /// An asset is Resources/NAME.json beside the program, whose "type" names the asset class; its
-    /// other values fill that class's public fields.
-    /// </summary>
     public static class Resources
     {
         public static Object Load(string path)
@@ -266,9 +240,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Saved whole numbers, kept in PlayerPrefs.txt in the working folder.
-    /// </summary>
     public static class PlayerPrefs
     {
         private static readonly Dictionary<string, int> values = File.Exists("PlayerPrefs.txt")
@@ -340,9 +311,6 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.Advertisements
 {
-    /// <summary>
-    /// The ad service: no ad is ready until the start or a test loads one.
-    /// </summary>
     public static class Advertisement
     {
         public static bool adLoaded;
