@@ -97,6 +97,10 @@ public class PlaneController : MonoBehaviour
         {
             return;
         }
+        if (keyboardInput)
+        {
+            KeyboardControls();
+        }
         if (!audioS.isPlaying)
         {
             audioS.Play();
@@ -127,11 +131,6 @@ public class PlaneController : MonoBehaviour
 
     private void Movement()
     {
-        if (keyboardInput)
-        {
-            KeyboardControls();
-        }
-
         // Touch turning is applied on top of keyboard turning. Both turn angleIncrease degrees per
         // second, e.g. a rotationAngle of 90 gives a quarter turn per second held.
         if (takeTurn)

@@ -15,7 +15,7 @@ public class rotationScript : MonoBehaviour
 
     void Start()
     {
-
+        Invoke("destroy",5f);
     }
     // Update is called once per frame
     void Update()
@@ -31,7 +31,6 @@ public class rotationScript : MonoBehaviour
         totalTime -= Time.deltaTime;
         // "F0" rounds, so 4.6 seconds left shows as "5".
         LoadingText.text = totalTime.ToString("F0");
-        Invoke("destroy",5f);
        
     }
     public void destroy()

@@ -5,9 +5,6 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>
-/// The jobs, played with the start's commands and checked in the state it prints.
-/// </summary>
 public class GameTests
 {
     private PlaneController plane => GameScene.plane;
@@ -39,7 +36,7 @@ public class GameTests
         GameScene.Load(1);
         Assert.Equal(("plane2", "plane2", "planeSound"), (plane.GetComponent<SpriteRenderer>().sprite.name,
             GameScene.objects["ExtraPlanes"].GetComponent<SpriteRenderer>().sprite.name, plane.GetComponent<AudioSource>().clip.name));
-        Play("hit 75", "start", "fly 1 right");
+        Play("hit 75", "start", "fly 1 right", "fly 0.02");
         Sees("health 0.50 missiles 3 mines 5", "heading 240", "Cloud1", "Cloud2", "Cloud3");
     }
 
@@ -55,7 +52,7 @@ public class GameTests
     [Fact]
     public void PlaneFliesForwardAndTurns()
     {
-        Play("start", "fly 1 right");
+        Play("start", "fly 1 right", "fly 0.02");
         Sees("heading 270");
         Play("touch left", "fly 2", "touch off");
         Vector3 _from = plane.transform.position;
@@ -68,10 +65,9 @@ public class GameTests
     public void AxisWithinTheDeadZoneDoesNotTurn()
     {
         Play("start");
-        Input.horizontal = 0.1f;
-        GameScene.Run(1f);
-        Sees("heading 0");
         Input.horizontal = -0.11f;
+        GameScene.Run(1f);
+        Input.horizontal = 0.1f;
         GameScene.Run(1f);
         Sees("heading 90");
     }
@@ -172,6 +168,9 @@ public class GameTests
         Sees("continue open 0");
         GameScene.Run(0.1f);
         Sees("over True", "EnemyExplosion");
+        GameScene.objects["EnemyExplosion"].SetActive(false);
+        GameScene.Run(1f);
+        Assert.DoesNotContain("Enemy", GameScene.State());
     }
 
     [Fact]
