@@ -304,11 +304,11 @@ public class PlaneController : MonoBehaviour
             GuiManager.totStar = GameManager.instance.currentStars;
            
 
-            Invoke("gamover", 5f);
+            Invoke("gameover", 5f);
         }
     }
 
-    public void gamover()
+    public void gameover()
     {
         Destroy(GuiManager.instance.continuePannel, 5f);
         GuiManager.instance.GameOver();
@@ -342,8 +342,7 @@ public class PlaneController : MonoBehaviour
     /// </summary>
     private float randXPos()
     {
-        float x = 0f;
-        x = Random.Range(transform.position.x - 8f, transform.position.x + 8f);
+        float x = Random.Range(transform.position.x - 8f, transform.position.x + 8f);
         while (Mathf.Abs(transform.position.x - x) < 3f)
         {
             x = Random.Range(transform.position.x - 8f, transform.position.x + 8f);
@@ -357,8 +356,7 @@ public class PlaneController : MonoBehaviour
     /// </summary>
     private float randYPos()
     {
-        float y = 0f;
-        y = Random.Range(transform.position.y - 10f, transform.position.y + 10f);
+        float y = Random.Range(transform.position.y - 10f, transform.position.y + 10f);
         while (Mathf.Abs(transform.position.y - y) < 5f)
         {
             y = Random.Range(transform.position.y - 10f, transform.position.y + 10f);

@@ -37,7 +37,7 @@ public class rotationScript : MonoBehaviour
     {
         
         Destroy(GuiManager.instance.continuePannel, 5f);
-        gamOver();
+        gameOver();
     }
     public void ShowAdd()
     {
@@ -57,10 +57,10 @@ public class rotationScript : MonoBehaviour
     }
     public void Cancel()
     {
-        gamOver();
+        gameOver();
         Destroy(GuiManager.instance.continuePannel);
     }
-    public void gamOver()
+    public void gameOver()
     {
         Debug.Log("GameOver");
         gameObject.SetActive(false);

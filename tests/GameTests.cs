@@ -203,7 +203,7 @@ public class GameTests
     public void GameOverStopsPlayAndShowsThePanel()
     {
         Play("start", "fly 1");
-        plane.gamover();
+        plane.gameover();
         Sees("over True", "shown GameOverPanel");
         plane.gameObject.SetActive(true);
         Play("fly 1");
